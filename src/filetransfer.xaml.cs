@@ -389,7 +389,7 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
                     else if(ftInfo.Name == "..") // navigate to parent folder
                     {
                         // A drive-level path like "D:" has no "/", so going up rebuilds the drive
-                        // list and sets rootYN so the next double-click picks a drive.
+                        // list at "/" and sets rootYN so the next double-click picks a drive.
                         if (g_localRoot.LastIndexOf("/") == -1)
                         {
                             ICollection<FileTransferInfo> localList = new List<FileTransferInfo>();
@@ -402,6 +402,7 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
                                 FileTransferInfo temp = new FileTransferInfo(name, "icons/folderListView.png");
                                 localList.Add(temp);
                             }
+                            g_localRoot = "/";
                             this.localPathBlock.Text = "/";
                             this.listView_local.ItemsSource = localList;
                             rootYN = true;
