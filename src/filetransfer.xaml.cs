@@ -128,10 +128,16 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
                 }
                 return;
             }
-            rdc.makeDir(g_remoteRoot, Parameters);
+            try {
+                rdc.makeDir(g_remoteRoot, Parameters);
+            }
+            catch (Exception exc) {
+                MessageBox.Show("can't make folder " + Parameters, "pc2link");
+                return;
+            }
 
-            // The dialog is closed and unhooked only after makeDir returns, so a throwing makeDir
-            // leaves it open and subscribed.
+            // The dialog is closed and unhooked only after makeDir returns, so a failing makeDir
+            // leaves it open and subscribed for another name.
             if (ipd != null)
             {
                 ipd.Close();
@@ -161,7 +167,13 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
                 }
                 return;
             }
-            rdc.makeDir_local(g_localRoot, Parameters);
+            try {
+                rdc.makeDir_local(g_localRoot, Parameters);
+            }
+            catch (Exception exc) {
+                MessageBox.Show("can't make folder " + Parameters, "pc2link");
+                return;
+            }
 
             if (ipd != null)
             {
@@ -192,7 +204,8 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
                 MessageBox.Show("can't copy to windows folder", "pc2link");
                 return;
             }
-            // The finally block reloads both lists whether the transfer worked or failed.
+            // The finally block reloads both lists whether the transfer worked or failed; the local
+            // one is left as it is while it shows the drives.
             try {
                 rdc.uploadFile(ftInfo.Name, g_remoteRoot, g_localRoot);
             }
@@ -205,7 +218,7 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
                 {
                     this.listView_local.ItemsSource = rdc.getLocalFileList("/");
                 }
-                else
+                else if (!rootYN)
                 {
                     this.listView_local.ItemsSource = rdc.getLocalFileList(g_localRoot);
                 }
@@ -239,7 +252,7 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
                 {
                     this.listView_local.ItemsSource = rdc.getLocalFileList("/");
                 }
-                else
+                else if (!rootYN)
                 {
                     this.listView_local.ItemsSource = rdc.getLocalFileList(g_localRoot);
                 }
@@ -297,7 +310,7 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
                     {
                         this.listView_local.ItemsSource = rdc.getLocalFileList("/");
                     }
-                    else
+                    else if (!rootYN)
                     {
                         this.listView_local.ItemsSource = rdc.getLocalFileList(g_localRoot);
                     }

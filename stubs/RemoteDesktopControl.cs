@@ -55,9 +55,13 @@ namespace GalreRo.RemoteCoreSDK.Viewer.WPF
             return list;
         }
 
-        // A file is deleted, a folder with all it holds; a missing name throws.
+        // A file is deleted, a folder with all it holds; a missing name and the ".." entry throw.
         private static void delete(string path)
         {
+            if (Path.GetFileName(path) == "..")
+            {
+                throw new IOException("\"..\" is the way up, not a file or folder");
+            }
             if (File.Exists(path))
             {
                 File.Delete(path);
