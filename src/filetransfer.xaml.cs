@@ -49,8 +49,7 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
                     // "C:\" into "C:", the form that the "C:" checks and the path joins below
                     // expect.
                     name = name.Substring(0, name.Length - 1);
-                    FileTransferInfo temp = new FileTransferInfo(name, "icons/folderListView.png");
-                    localList.Add(temp);
+                    localList.Add(new FileTransferInfo(name, "icons/folderListView.png"));
                 }
                 
                 this.listView_local.ItemsSource = localList; // local folder root
@@ -412,8 +411,7 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
                             {
                                 String name = hardDisk.Name;
                                 name = name.Substring(0, name.Length - 1);
-                                FileTransferInfo temp = new FileTransferInfo(name, "icons/folderListView.png");
-                                localList.Add(temp);
+                                localList.Add(new FileTransferInfo(name, "icons/folderListView.png"));
                             }
                             g_localRoot = "/";
                             this.localPathBlock.Text = "/";
