@@ -58,7 +58,7 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
                 this.localPathBlock.Text = g_localRoot;
                 this.remotePathBlock.Text = g_remoteRoot;
             }
-            catch (Exception e) {
+            catch (Exception) {
             }
         }
 
@@ -130,7 +130,7 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
             try {
                 rdc.makeDir(g_remoteRoot, Parameters);
             }
-            catch (Exception exc) {
+            catch (Exception) {
                 MessageBox.Show("can't make folder " + Parameters, "pc2link");
                 return;
             }
@@ -169,7 +169,7 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
             try {
                 rdc.makeDir_local(g_localRoot, Parameters);
             }
-            catch (Exception exc) {
+            catch (Exception) {
                 MessageBox.Show("can't make folder " + Parameters, "pc2link");
                 return;
             }
@@ -208,7 +208,7 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
             try {
                 rdc.uploadFile(ftInfo.Name, g_remoteRoot, g_localRoot);
             }
-            catch (Exception exc) {
+            catch (Exception) {
                 MessageBox.Show("cant't upload " + (ftInfo != null ? ftInfo.Name : ""), "pc2link");// none value to list item
             }
             finally {
@@ -242,7 +242,7 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
             try {
                 rdc.downloadFile(ftInfo.Name, g_remoteRoot, g_localRoot);
             }
-            catch (Exception exc) {
+            catch (Exception) {
                 MessageBox.Show("cant't download " + (ftInfo != null ? ftInfo.Name : ""), "pc2link"); // none value to list item
             }
             finally {
@@ -279,7 +279,7 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
                     // even if the delete fails.
                     rdc.deleteFile(ftInfo.Name, g_remoteRoot, g_localRoot); // delete remote file           
                 }
-                catch (Exception exc) {
+                catch (Exception) {
                     MessageBox.Show("cant't delete " + g_remoteRoot + "/" + (ftInfo != null ? ftInfo.Name : ""), "pc2link"); // none value to list item
                 }
                 finally {
@@ -300,7 +300,7 @@ namespace Galrero.RemoteCoreSDK.Viewer.WPF.Demo
                     // Unlike the remote delete, no path is refused here before the call.
                     rdc.deleteFile_local(ftInfo.Name, g_remoteRoot, g_localRoot); // delete local file
                 }
-                catch (Exception exc) {
+                catch (Exception) {
                     MessageBox.Show("cant't delete " + g_localRoot + "/" + (ftInfo != null ? ftInfo.Name : ""), "pc2link"); // none value to list item
                 }
                 finally {
